@@ -60,7 +60,7 @@ namespace Microsoft.Xna.Framework.Content {
 					Match technique = Regex.Match(topLevel.ToString(), @"\btechnique\s+(\w+)\s*$");
 					if (technique.Success) {
 						EffectTechnique passes = new EffectTechnique();
-						foreach (Match pass in Regex.Matches(text.Substring(blockStart, brace.Index - blockStart), @"\bpass\s+(\w+)")) {
+						foreach (Match pass in Regex.Matches(text.Substring(blockStart, brace.Index - blockStart), @"\bpass\s+\w+")) {
 							passes.Passes.Add(new EffectPass());
 						}
 						effect.Techniques[technique.Groups[1].Value] = passes;

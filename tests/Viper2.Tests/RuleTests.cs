@@ -17,7 +17,7 @@ namespace com.draranor.Viper2.Tests
     {
         private readonly List<object> notifications = new List<object>();
 
-        public void changed(IObservable observable, object componentId)
+        void IObserver.changed(IObservable observable, object componentId)
         {
             notifications.Add(componentId);
         }
@@ -25,10 +25,11 @@ namespace com.draranor.Viper2.Tests
         static List<double> RunToEnd(Sequencer sequencer)
         {
             List<double> values = new List<double>();
-            while (sequencer.isActive())
+            for (int i = 0; i < 1000 && sequencer.isActive(); i++)
             {
                 values.Add(sequencer.update());
             }
+            Assert.False(sequencer.isActive());
             return values;
         }
 
