@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using com.draranor.BasicAnimator;
-using com.draranor.Viper2;
 using Xunit;
 
 namespace com.draranor.Viper2.Tests
