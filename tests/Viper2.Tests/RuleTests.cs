@@ -13,15 +13,8 @@ namespace com.draranor.Viper2.Tests
     /// <summary>
     /// The rules that the saver's flight and cameras rest on.
     /// </summary>
-    public class RuleTests : IObserver
+    public class RuleTests
     {
-        private readonly List<object> notifications = new List<object>();
-
-        void IObserver.changed(IObservable observable, object componentId)
-        {
-            notifications.Add(componentId);
-        }
-
         static List<double> RunToEnd(Sequencer sequencer)
         {
             List<double> values = new List<double>();
@@ -89,7 +82,8 @@ namespace com.draranor.Viper2.Tests
         public void EachManoeuvreEndsNearItsAngleAndNotifiesOnce(int manoeuvre, float speed, float runIncrement)
         {
             VesselAnimator vessel = new VesselAnimator(null);
-            vessel.attach(this);
+            List<object> notifications = new List<object>();
+            vessel.attach(new Observer(notifications.Add));
             Action<float, float> start = new Action<float, float>[] { vessel.climb, vessel.roll, vessel.turn }[manoeuvre];
             Func<float> angle = new Func<float>[] { vessel.getPitch, vessel.getRoll, vessel.getYaw }[manoeuvre];
             object animation = new[] { VesselAnimator.Animation.Climb, VesselAnimator.Animation.Roll, VesselAnimator.Animation.Turn }[manoeuvre];
@@ -132,9 +126,9 @@ namespace com.draranor.Viper2.Tests
         {
             VesselAnimator vessel = new VesselAnimator(null);
             List<string> calls = new List<string>();
-            Observer first = new Observer(() => calls.Add("first"));
+            Observer first = new Observer(componentId => calls.Add("first"));
             vessel.attach(first);
-            vessel.attach(new Observer(() => calls.Add("second")));
+            vessel.attach(new Observer(componentId => calls.Add("second")));
             vessel.attach(first);
 
             vessel.notify(null);
@@ -146,16 +140,16 @@ namespace com.draranor.Viper2.Tests
 
         class Observer : IObserver
         {
-            private readonly Action call;
+            private readonly Action<object> call;
 
-            public Observer(Action call)
+            public Observer(Action<object> call)
             {
                 this.call = call;
             }
 
             public void changed(IObservable observable, object componentId)
             {
-                call();
+                call(componentId);
             }
         }
 
