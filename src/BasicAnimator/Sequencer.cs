@@ -35,8 +35,8 @@ namespace com.draranor.BasicAnimator {
 				speedUpSum += this.speedUpIncrements[i];
 			}
 
-			// The two sums are the distance the ramps cover. start() rejects any delta shorter
-			// than speedUpSum + slowDownSum, so both ramps always fit.
+			// The two sums are the distance the ramps cover at a scale of 1. start() rejects any
+			// delta shorter than speedUpSum + slowDownSum times the scale, so both ramps always fit.
 			for (int i = 0; i < this.slowDownIncrements.Length; i++) {
 				slowDownSum += this.slowDownIncrements[i];
 			}
@@ -91,7 +91,7 @@ namespace com.draranor.BasicAnimator {
 
 			// With the default scale of 1, a delta of 0.2 against ramps summing 0.3 throws here
 			// instead of overshooting.
-			if (Math.Abs(targetDelta) < speedUpSum + slowDownSum) {
+			if (Math.Abs(targetDelta) < (speedUpSum + slowDownSum) * scalingFactor) {
 				throw new InvalidOperationException("targetDelta smaller than sum of speedup and slowdown");
 			}
 

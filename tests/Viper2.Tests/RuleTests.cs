@@ -58,6 +58,8 @@ namespace com.draranor.Viper2.Tests
             Assert.Throws<InvalidOperationException>(() => sequencer.update());
             Assert.Throws<InvalidOperationException>(() => sequencer.start(0f, -0.5f));
             Assert.Throws<InvalidOperationException>(() => sequencer.start(0f, 3f, 0f));
+            // At a scale of 2 the ramps cover 1.2, so a delta of 1 would overshoot.
+            Assert.Throws<InvalidOperationException>(() => sequencer.start(0f, 1f, 2f));
             sequencer.start(0f, 3f);
             Assert.Throws<InvalidOperationException>(() => sequencer.start(0f, 3f));
         }
