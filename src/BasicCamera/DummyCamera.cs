@@ -23,13 +23,13 @@ namespace com.draranor.BasicCamera {
 		/// Both casts use the same object, so the vessel serves as both the look target and the
 		/// source of yaw, pitch and roll.
 		/// </summary>
-		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) : this(graphics, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, startPosition, drift, (IPositionProvider) vesselDataProvider, upDirection, (IYawRollPitchProvider) vesselDataProvider) {}
+		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) : this(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, drift, (IPositionProvider) vesselDataProvider, upDirection, (IYawRollPitchProvider) vesselDataProvider) {}
 
 		/// <summary>
 		/// The base is given Vector3.Backward as the target, but getViewMatrix uses a tracked
 		/// target instead whenever a provider is set.
 		/// </summary>
-		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider, Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) : base(graphics, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, startPosition, Vector3.Backward, upDirection) {
+		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider, Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) : base(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, Vector3.Backward, upDirection) {
 			this.startPosition = startPosition;
 			this.drift = drift;
 			

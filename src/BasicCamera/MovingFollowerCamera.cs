@@ -19,26 +19,26 @@ namespace com.draranor.BasicCamera {
 		/*
 		 * Constructor for unmoving target 
 		 */
-		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians) :
-			this(graphics, fieldOfViewInRadians, 10f, 1000000.0f) {
+		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees) :
+			this(graphics, fieldOfViewInDegrees, 10f, 1000000.0f) {
 		}
 
 		/*
 		 * Constructor for unmoving target 
 		 */
-		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance) :
-			this(graphics, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Zero, null, Vector3.Up, null) {
+		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance) :
+			this(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Zero, null, Vector3.Up, null) {
 		}
 
 		/*
 		 * Constructor for moving target with yaw, roll, pitch provider
 		 */
-		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) :
-			this(graphics, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, startPosition, drift, vesselDataProvider, upDirection, vesselDataProvider) {
+		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) :
+			this(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, drift, vesselDataProvider, upDirection, vesselDataProvider) {
 		}
 
-		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider, Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) :
-			base(graphics, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, startPosition, Vector3.Backward, upDirection) {
+		public MovingFollowerCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider, Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) :
+			base(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, Vector3.Backward, upDirection) {
 			this.startPosition = startPosition;
 			this.drift = drift;
 			this.targetPositionProvider = targetPositionProvider;

@@ -11,8 +11,8 @@ namespace com.draranor.BasicCamera {
 
 		protected Vector3 offset;
 
-		public WingCamera(GraphicsDeviceManager graphics, float fieldOfViewInRadians) :
-			base(graphics, fieldOfViewInRadians) {
+		public WingCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees) :
+			base(graphics, fieldOfViewInDegrees) {
 		}
 
 		public override bool update() {
