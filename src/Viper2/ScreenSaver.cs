@@ -331,10 +331,10 @@ namespace com.draranor.Viper2
             // The camera is then pushed ahead along the fighter's flight direction, by 100 times
             // its speed vector rotated by its yaw, pitch and roll.
             cameraPosition += 100 * Vector3.Transform(animator.getSpeed(), Matrix.CreateFromYawPitchRoll(animator.getYaw(), animator.getPitch(), animator.getRoll()));
-            Vector3 cameraRotation = new Vector3((float)this.randomGenerator.NextDouble(), (float)this.randomGenerator.NextDouble(), (float)this.randomGenerator.NextDouble());
+            Vector3 cameraDrift = new Vector3((float)this.randomGenerator.NextDouble(), (float)this.randomGenerator.NextDouble(), (float)this.randomGenerator.NextDouble());
             // The far plane of 1,500,000 lies beyond StarDistance (1,000,000), so the star sphere
             // is not clipped.
-            return new MovingFollowerCamera(this.graphics, 45f, 10f, 1500000f, cameraPosition, cameraRotation, animator, Vector3.Up);
+            return new MovingFollowerCamera(this.graphics, 45f, 10f, 1500000f, cameraPosition, cameraDrift, animator, Vector3.Up);
         }
 
         private VertexPositionColor[] createDimensionsVertices()
