@@ -171,7 +171,7 @@ namespace com.draranor.Viper2
             viper2Animator = new VesselAnimator(viper2, 0.1f, Vector3.Zero, Vector3.UnitY);
             viper2Animator.setBarycenterOffset(new Vector3(0f, 20f, 100f));
             viper2Animator.setSpeed(0f, 0, 8f);
-            viper2Animator.turn((float)Math.PI, 0.022439947f);
+            viper2Animator.turn((float)Math.PI, VesselAnimator.TurnSpeedMedium);
             // Attaching makes the animator call changed(). Each call picks the next random
             // manoeuvre, which keeps the flight going.
             viper2Animator.attach(this);
