@@ -20,10 +20,10 @@ namespace com.draranor.BasicCamera {
 		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfView, float nearPlaneDistance, float farPlaneDistance) : this(graphics, fieldOfView, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Zero, null, Vector3.Up, null) {}
 
 		/// <summary>
-		/// Both casts use the same object, so the vessel serves as both the look target and the
+		/// Both providers are the same object, so the vessel serves as both the look target and the
 		/// source of yaw, pitch and roll.
 		/// </summary>
-		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) : this(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, drift, (IPositionProvider) vesselDataProvider, upDirection, (IYawRollPitchProvider) vesselDataProvider) {}
+		public DummyCamera(GraphicsDeviceManager graphics, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) : this(graphics, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, drift, vesselDataProvider, upDirection, vesselDataProvider) {}
 
 		/// <summary>
 		/// The base is given Vector3.Backward as the target, but getViewMatrix uses a tracked

@@ -42,7 +42,7 @@ namespace com.draranor.Viper2
             {
                 // In preview mode the second argument is the host window's handle as a decimal
                 // number. long.Parse throws if it is not numeric.
-                long handle = (long.Parse(arguments[1]));
+                long handle = long.Parse(arguments[1]);
                 int[] rectangle = new int[4];
                 // The rectangle is filled as left, top, right, bottom. Width and height are the
                 // differences between them.

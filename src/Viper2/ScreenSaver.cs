@@ -125,10 +125,9 @@ namespace com.draranor.Viper2
 
             if (this.isPreview)
             {
-                IntPtr mainWindow = this.Window.Handle;
                 // In preview mode the window's style is overwritten before it is sized and shown
                 // inside the host window.
-                SetWindowLong(mainWindow, -16, 0);
+                SetWindowLong(this.Window.Handle, -16, 0);
             }
 
             if (!graphics.IsFullScreen)
@@ -311,7 +310,7 @@ namespace com.draranor.Viper2
             else if (axis == 1)
             {
                 // Here the rate argument shrinks with speed: 1.0, 0.75 or about 0.667.
-                viper2Animator.roll(MathHelper.PiOver2 * randomDegree, (float)(0.5f / speed + 0.5f));
+                viper2Animator.roll(MathHelper.PiOver2 * randomDegree, 0.5f / speed + 0.5f);
             }
             else if (axis == 2)
             {
@@ -451,8 +450,7 @@ namespace com.draranor.Viper2
         private Color createStarColor(Random random)
         {
             // Brightness is in [0.5, 1), so no star is darker than half intensity.
-            double brightnessD = random.NextDouble() * 0.5 + 0.5;
-            float brightness = (float)(brightnessD);
+            float brightness = (float)(random.NextDouble() * 0.5 + 0.5);
 
             float red;
             float green;
@@ -502,12 +500,7 @@ namespace com.draranor.Viper2
             double longitudeWE = Math.Cos(randomLongitude * Math.PI * 2);
             double longitudeBU = Math.Sin(randomLongitude * Math.PI * 2);
 
-            double position_x = latitudeNS * longitudeWE;
-            double position_y = longitudeBU;
-            double position_z = latitudeWE * longitudeWE;
-
-
-            return new Vector3((float)position_x, (float)position_y, (float)position_z);
+            return new Vector3((float)(latitudeNS * longitudeWE), (float)longitudeBU, (float)(latitudeWE * longitudeWE));
         }
 
         private Color dimColor(Color color, float brightness)
